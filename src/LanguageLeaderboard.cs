@@ -409,3 +409,56 @@ public class LanguageLeaderboard_KR : LanguageLeaderboard_Base {
 	}
 }
 #endregion
+
+/// <summary>
+/// The texts of GameConfig.nLanguage, picked on each read so a change of language shows at once.
+/// </summary>
+public class LanguageLeaderboard {
+
+	private static LanguageLeaderboard _instance = null;
+	public static LanguageLeaderboard instance {
+		get {
+			if (_instance == null) {
+				_instance = new LanguageLeaderboard();
+			}
+			return _instance;
+		}
+	}
+
+	private LanguageLeaderboard_Base texts {
+		get {
+			switch (GameConfig.nLanguage) {
+			case GameConfig.Language.EN:
+				return new LanguageLeaderboard_EN();
+			case GameConfig.Language.JP:
+				return new LanguageLeaderboard_JP();
+			case GameConfig.Language.KR:
+				return new LanguageLeaderboard_KR();
+			default:
+				return new LanguageLeaderboard_CN();
+			}
+		}
+	}
+
+	public string WARN_NoNetwork {
+		get {
+			return texts.WARN_NoNetwork();
+		}
+	}
+
+	public string TEXT_Me {
+		get {
+			return texts.TEXT_Me();
+		}
+	}
+
+	public string TEXT_Leanderboard {
+		get {
+			return texts.TEXT_Leanderboard();
+		}
+	}
+
+	public string TAB_Names(int index) {
+		return texts.TAB_Names(index);
+	}
+}

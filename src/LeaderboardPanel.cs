@@ -58,6 +58,7 @@ public class LeaderboardPanel : MonoBehaviour {
 	}
 
 	private void OnClose(GameObject obj) {
+		setEnbaled(false);
 	}
 	
 	public void setEnbaled(bool enabled)

@@ -1,0 +1,6 @@
+public enum ISN_SwipeDirection {
+	Left,
+	Right,
+	Up,
+	Down,
+}
