@@ -34,14 +34,7 @@ public class AspNet : MonoBehaviour {
 	private void SendHttp(string action, OnRequestFinishedDelegate CB) {
 		string nUrl = aspURL + "?Action=" + action;
 		Debug.Log(nUrl);
-
-		HTTPRequest request = new HTTPRequest(new Uri(nUrl));
-		request.MethodType = HTTPMethods.Get;
-		request.DisableCache = true;
-		request.IsKeepAlive = true;
-		request.Timeout = new TimeSpan(0, 1, 0);
-		request.Callback = CB;
-		request.Send();
+		XQPlugins.XQADNet.instance.SendHttp(nUrl, CB);
 	}
 
 	/// <summary>
