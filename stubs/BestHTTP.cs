@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace BestHTTP
 {
-	public enum HTTPMethods { Get, Head, Post, Put, Delete }
+	public enum HTTPMethods { Get, Post }
 
 	public enum HTTPRequestStates { Initial, Queued, Processing, Finished, Error, Aborted, ConnectionTimedOut, TimedOut }
 
@@ -59,7 +59,7 @@ namespace BestHTTP
 				{
 					try
 					{
-						using (var message = new HttpRequestMessage(ToHttpMethod(MethodType), Uri))
+						using (var message = new HttpRequestMessage(MethodType == HTTPMethods.Post ? HttpMethod.Post : HttpMethod.Get, Uri))
 						{
 							if (DisableCache)
 								message.Headers.CacheControl = new System.Net.Http.Headers.CacheControlHeaderValue { NoCache = true };
@@ -92,18 +92,6 @@ namespace BestHTTP
 						Callback(this, response);
 				});
 			});
-		}
-
-		static HttpMethod ToHttpMethod(HTTPMethods method)
-		{
-			switch (method)
-			{
-				case HTTPMethods.Head: return HttpMethod.Head;
-				case HTTPMethods.Post: return HttpMethod.Post;
-				case HTTPMethods.Put: return HttpMethod.Put;
-				case HTTPMethods.Delete: return HttpMethod.Delete;
-				default: return HttpMethod.Get;
-			}
 		}
 	}
 }

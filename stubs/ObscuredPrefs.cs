@@ -37,11 +37,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			PlayerPrefs.SetInt(key, value);
 		}
 
-		public static bool HasKey(string key)
-		{
-			return PlayerPrefs.HasKey(key);
-		}
-
 		public static void Save()
 		{
 			PlayerPrefs.Save();

@@ -87,7 +87,6 @@ namespace SA.IOSNative.StoreKit
 	{
 		public static event Action<PurchaseResult> OnTransactionComplete;
 		public static event Action<RestoreResult> OnRestoreComplete;
-		public static event Action<Result> OnStoreKitInitComplete;
 
 		static PaymentManager()
 		{
@@ -95,7 +94,6 @@ namespace SA.IOSNative.StoreKit
 			{
 				OnTransactionComplete = null;
 				OnRestoreComplete = null;
-				OnStoreKitInitComplete = null;
 			};
 		}
 
@@ -107,10 +105,9 @@ namespace SA.IOSNative.StoreKit
 				productIds.Add(id);
 		}
 
-		/// <summary>Next frame: OnStoreKitInitComplete, succeeded.</summary>
+		/// <summary>The products need no loading here.</summary>
 		public void LoadStore()
 		{
-			Host.Post(() => OnStoreKitInitComplete?.Invoke(new Result { IsSucceeded = true }));
 		}
 
 		/// <summary>Next frame: OnTransactionComplete, Failed with Error "unpaid" (no one pays here).</summary>

@@ -74,13 +74,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in Host.coroutines)
-                if (ReferenceEquals(c.owner, this))
-                    c.done = true;
-        }
-
         internal override void Kill()
         {
             base.Kill();

@@ -22,7 +22,7 @@ namespace UnityEngine
         public static void OpenURL(string url) => Host.Print("open url: " + url);
     }
 
-    /// <summary>Each value is kept with its kind ("i:", "f:", "s:"); a Get of another kind gives the default.</summary>
+    /// <summary>Each value is kept with its kind ("i:", "s:"); a Get of another kind gives the default.</summary>
     public static class PlayerPrefs
     {
         static Dictionary<string, string> data;
@@ -59,24 +59,9 @@ namespace UnityEngine
             int.TryParse(Get(key, 'i'), NumberStyles.Integer, CultureInfo.InvariantCulture, out int r) ? r : defaultValue;
         public static void SetInt(string key, int value) => Data[key] = "i:" + value.ToString(CultureInfo.InvariantCulture);
 
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue) =>
-            float.TryParse(Get(key, 'f'), NumberStyles.Float, CultureInfo.InvariantCulture, out float r) ? r : defaultValue;
-        public static void SetFloat(string key, float value) => Data[key] = "f:" + value.ToString("R", CultureInfo.InvariantCulture);
-
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Get(key, 's') ?? defaultValue;
         public static void SetString(string key, string value) => Data[key] = "s:" + value;
-
-        public static bool HasKey(string key) => key != null && Data.ContainsKey(key);
-
-        public static void DeleteKey(string key)
-        {
-            if (key != null)
-                Data.Remove(key);
-        }
-
-        public static void DeleteAll() => Data.Clear();
 
         /// <summary>Writes every value to the file, making the folder if needed.</summary>
         public static void Save()

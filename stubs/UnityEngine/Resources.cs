@@ -30,8 +30,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-
         /// <summary>Nothing to free here.</summary>
         public static object UnloadUnusedAssets() => null;
     }
