@@ -207,9 +207,6 @@ namespace UnityEngine
             set => localPosition = _parent is null ? value : value - _parent.position;
         }
 
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
-
         /// <summary>A transform goes only with its GameObject.</summary>
         internal override void Kill()
         {

@@ -54,8 +54,6 @@ namespace UnityEngine
         /// <summary>Null when the load went fine.</summary>
         public string error { get; private set; }
 
-        public byte[] bytes => data;
-
         /// <summary>The bytes as UTF-8, without a byte order mark.</summary>
         public string text
         {
@@ -66,18 +64,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A Texture2D named after the url (a PNG's size, no pixels); null until done, or on an error.</summary>
-        public Texture2D texture
-        {
-            get
-            {
-                if (!isDone || error != null)
-                    return null;
-                bool png = data.Length >= 24 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G';
-                return tex ??= new Texture2D(png ? BigEndian(16) : 0, png ? BigEndian(20) : 0) { name = url };
-            }
-        }
-
-        int BigEndian(int at) => data[at] << 24 | data[at + 1] << 16 | data[at + 2] << 8 | data[at + 3];
+        /// <summary>A Texture2D named after the url (nothing is decoded); null until done, or on an error.</summary>
+        public Texture2D texture => !isDone || error != null ? null : tex ??= new Texture2D(0, 0) { name = url };
     }
 }
