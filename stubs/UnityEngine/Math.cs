@@ -56,7 +56,6 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
         }
-
     }
 
     public struct Color
@@ -70,7 +69,6 @@ namespace UnityEngine
             this.b = b;
             this.a = a;
         }
-
 
         public static Color white => new Color(1, 1, 1, 1);
         public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1);
