@@ -34,6 +34,8 @@ public class AdPluginTests : World
 	{
 		Screens.BuildExample();
 		Press(4);
+		XQInsert.instance.initAD();
+		Host.Settle();
 		Assert.Contains("admob-insert-key", File.ReadAllText(Path.Combine(Application.persistentDataPath, "ADConfig", "Insert")));
 		Assert.True(Printed("android: Insert_init(Admob, admob-insert-key)") && Printed("android: Insert_init(Unity, unity-insert-key)"));
 		Assert.Equal(0, Count("android: Insert_init(Vungle"));

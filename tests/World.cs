@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +25,8 @@ public abstract class World : IDisposable
 		Application.persistentDataPath = Directory.CreateTempSubdirectory("game-test").FullName;
 		Host.Reset();
 		XQPlugins.XQMoreGame.url = null;
+		// XQInsert lets one init per process reach its manager; each test is a fresh start.
+		typeof(XQPlugins.XQInsert).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
 	/// <summary>Points both settings at a server; http://127.0.0.1:1/ has none.</summary>

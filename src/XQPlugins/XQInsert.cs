@@ -7,6 +7,8 @@ namespace XQPlugins
     {
         static XQInsert _instance = null;
 
+        bool init = false;
+
         public static XQInsert instance
         {
             get
@@ -20,13 +22,14 @@ namespace XQPlugins
         }
 
         /// <summary>
-        /// Nothing is loaded once the ads are removed.
+        /// Nothing is loaded once the ads are removed; the manager is initialised once.
         /// </summary>
         public void initAD()
         {
-            if (XQADSave.instance.enableAD)
+            if (XQADSave.instance.enableAD && !init)
             {
                 XQInsertManager.instance.initAD();
+                init = true;
             }
         }
 
