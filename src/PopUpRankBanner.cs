@@ -72,7 +72,7 @@ public class PopUpRankBanner : MonoBehaviour {
 	
 	private void OnPost(GameObject obj) {
 		// Enabling post here lets the level-up case go on to count the ranks already stored;
-		// nothing is fetched again.
+		// the current one is read from the save, as showLayer does, and nothing is fetched again.
 		AspNetSave.instance.enablePost = true;
 
 		switch (m_RankBannerType) {
@@ -84,6 +84,7 @@ public class PopUpRankBanner : MonoBehaviour {
 			break;
 		case RankBannerType.LevelUpAuto :
 		{
+			m_RankLevelCur = AspNetSave.instance.getRankOfLevel (GameConfig.nLevel);
 			if((m_RankLevelCur != int.MaxValue) && (m_RankLevelLast != int.MaxValue))
 			{
 				// A smaller rank is better, so a positive dis means the rank improved. For

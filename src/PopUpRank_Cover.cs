@@ -76,10 +76,12 @@ public class PopUpRank_Cover:MonoBehaviour {
 			m_PopUpRankWarn.gameObject.SetActive (false);
 			m_ButtonList.gameObject.SetActive (false);
 			m_ButtonMyInfo.gameObject.SetActive (false);
-			// Already visible: skip the slide-in and only refresh the content below.
+			// Already visible: skip the slide-in and only refresh the content below. A hide still
+			// sliding out is turned back, and its callback cleared so it cannot deactivate the popup.
 			if (gameObject.activeSelf)
 			{
-			
+				TweenPosition tw = TweenPosition.Begin(gameObject, 0.2f, Vector3.zero);
+				tw.callWhenFinished = null;
 			}
 			else
 			{

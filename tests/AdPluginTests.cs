@@ -12,6 +12,22 @@ public class AdPluginTests : World
 {
 	static int Count(string prefix) => Host.Output.Count(l => l.StartsWith(prefix));
 
+	static readonly string configs = Directory.CreateTempSubdirectory("game-configs").FullName;
+	static GameServer configServer;
+
+	// Points the settings at a second server stand-in whose Insert and Vedio configs hold only these entries.
+	static void ServeConfigs(string entries)
+	{
+		foreach (string name in new[] { "cn_insert.xml", "cn_vedio.xml" })
+			File.WriteAllText(Path.Combine(configs, name), "<ADConfig>" + entries + "</ADConfig>");
+		if (configServer == null)
+		{
+			configServer = new GameServer(configs);
+			configServer.Start(0);
+		}
+		PointAt(configServer.BaseUrl);
+	}
+
 	static void Press(params int[] buttons)
 	{
 		foreach (int n in buttons)
@@ -192,11 +208,15 @@ public class AdPluginTests : World
 	}
 
 	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void InsertWithServerDownUsesSavedFileElseBundledFile(bool saved)
+	[InlineData(true, false)]
+	[InlineData(false, false)]
+	[InlineData(false, true)]
+	public void AdConfigsWithServerDownOrEmptyUseSavedFileElseBundledFile(bool saved, bool empty)
 	{
-		PointAt("http://127.0.0.1:1/");
+		if (empty)
+			ServeConfigs("");
+		else
+			PointAt("http://127.0.0.1:1/");
 		if (saved)
 			XQADFile.instance.createFile("ADConfig", "Insert", "<ADConfig><AD mode=\"Vungle\" percent=\"1\" key=\"saved-key\"/></ADConfig>");
 		Screens.BuildExample();
@@ -204,6 +224,9 @@ public class AdPluginTests : World
 		Assert.Equal(saved, Printed("android: Insert_init(Vungle, saved-key)"));
 		Assert.Equal(!saved, Printed("android: Insert_init(Admob, admob-insert-bundled)"));
 		Assert.Equal(1, Count("android: Insert_request("));
+		XQVedioManager.instance.initAD();
+		Host.Settle();
+		Assert.True(Printed("android: Vedio_init(Unity, unity-vedio-bundled)"));
 	}
 
 	[Fact]
@@ -217,10 +240,19 @@ public class AdPluginTests : World
 		Assert.False(Printed("tabel = parking3d_android_normal_cn_insert"));
 	}
 
-	[Fact]
-	public void EmptyVideoPoolToastsAndPlaysNothing()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void EmptyOrZeroWeightVideoPoolToastsAndPlaysNothing(bool zeroWeight)
 	{
 		Screens.BuildExample();
+		if (zeroWeight)
+		{
+			ServeConfigs("<AD mode=\"Unity\" percent=\"0\" key=\"k\"/>");
+			XQVedioManager.instance.initAD();
+			Host.Settle();
+			Assert.True(XQVedioManager.instance.haveMediaOfRelive && XQVedioManager.instance.haveMediaOfUnLock);
+		}
 		Press(8, 9);
 		Assert.Equal(2, Count("android: Other_showToast(视频还没有准备好,请稍后再试)"));
 		Assert.Equal(0, Count("android: Vedio_play"));

@@ -25,8 +25,10 @@ public abstract class World : IDisposable
 		Application.persistentDataPath = Directory.CreateTempSubdirectory("game-test").FullName;
 		Host.Reset();
 		XQPlugins.XQMoreGame.url = null;
-		// XQInsert lets one init per process reach its manager; each test is a fresh start.
-		typeof(XQPlugins.XQInsert).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		// XQInsert lets one init per process reach its manager, and the saves read their prefs once;
+		// each test is a fresh start.
+		foreach (Type type in new[] { typeof(XQPlugins.XQInsert), typeof(XQPlugins.XQADSave), typeof(XQPlugins.XQOtherSave) })
+			type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
 	/// <summary>Points both settings at a server; http://127.0.0.1:1/ has none.</summary>

@@ -3,7 +3,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace XQPlugins
 {
-    public class XQADSave : MonoBehaviour
+    public class XQADSave
     {
         private struct XQADSaveKey
         {

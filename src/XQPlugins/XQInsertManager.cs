@@ -48,10 +48,11 @@ namespace XQPlugins
 				XQADParser parser = new XQADParser();
 				m_adArray = new List<XQADConfig.ADData>(parser.startParseConfigNet(xml));
 				
-				// An empty parse result neither overwrites the saved copy nor falls back to the
-				// local config.
+				// An empty parse result does not overwrite the saved copy; it falls back to the
+				// local config, as a failed request does.
 				if (m_adArray.Count == 0)
 				{
+					GetADLocConfig();
 					return;
 				}
 				
@@ -125,6 +126,7 @@ namespace XQPlugins
 				
 				initFinish();
 			}
+			wwwLoc.Dispose();
 		}
 		
 		bool init = false;

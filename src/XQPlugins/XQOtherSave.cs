@@ -6,7 +6,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace XQPlugins
 {
-    public class XQOtherSave : MonoBehaviour
+    public class XQOtherSave
     {
         private struct XQOtherSaveKey
         {

@@ -55,8 +55,8 @@ namespace XQPlugins
 		}
 
 		/// <summary>
-		/// The server copy is used first. An empty parse returns here without saving and without
-		/// loading the saved or bundled copy, so initFinish is not reached.
+		/// The server copy is used first. An empty parse is not saved and falls back to the saved or
+		/// bundled copy, as a failed request does.
 		/// </summary>
 		private void GetADNetConfigCB(HTTPRequest request, HTTPResponse response)
 		{
@@ -65,7 +65,10 @@ namespace XQPlugins
 				string text = response.DataAsText;
 				m_adArray = new List<XQADConfig.ADData>(new XQADParser().startParseConfigNet(text));
 				if(m_adArray.Count == 0)
+				{
+					GetADLocConfig();
 					return;
+				}
 				// Saved only after a non-empty parse.
 				XQADFile.instance.createFile("ADConfig", XQADConfig.ADType.Vedio.ToString(), text); 
 				initFinish();
@@ -136,6 +139,7 @@ namespace XQPlugins
 				m_adArray = new List<XQADConfig.ADData>(par.startParseConfigNet (wwwLoc.text));
 				initFinish();
 			}
+			wwwLoc.Dispose();
 		}
 
 		/// <summary>
@@ -219,14 +223,15 @@ namespace XQPlugins
 		public void playADOfRelive()
 		{
 			Debug.Log ("m_adListRelive.Count = " + m_adListRelive.Count);
-			if(m_adListRelive.Count == 0)
+			// randomAD gives null for an empty pool and for one whose entries all weigh zero.
+			XQADConfig.ADData type = this.randomAD(m_adListRelive);
+			if(type == null)
 			{
 				XQPopUpRate.instance.showToast("视频还没有准备好,请稍后再试");
 				callback_FailOfRelive();
 				return;
 			}
 			
-			XQADConfig.ADData type = this.randomAD(m_adListRelive);
 			XQVedioLayer.instance.playADOfRelive(type);
 			XQADStatistics.instance.SendVedioStatistics(type.adMode,XQADStatistics.ADVedioState.play_relive);
 
@@ -250,13 +255,13 @@ namespace XQPlugins
 		public void playADOfUnLock(int level)
 		{
 			Debug.Log ("m_adListUnLock.Count = " + m_adListUnLock.Count);
-			if(m_adListUnLock.Count == 0)
+			XQADConfig.ADData type = this.randomAD(m_adListUnLock);
+			if(type == null)
 			{
 				XQPopUpRate.instance.showToast("视频还没有准备好,请稍后再试");
 				callback_FailOfUnLock();
 				return;
 			}
-			XQADConfig.ADData type = this.randomAD(m_adListUnLock);
 
 			// Read by callback_FinishOfUnLock; a new play before that callback overwrites it.
 			m_unLockLevel = level;

@@ -66,5 +66,12 @@ namespace UnityEngine
 
         /// <summary>A Texture2D named after the url (nothing is decoded); null until done, or on an error.</summary>
         public Texture2D texture => !isDone || error != null ? null : tex ??= new Texture2D(0, 0) { name = url };
+
+        /// <summary>Lets go of what was loaded.</summary>
+        public void Dispose()
+        {
+            data = new byte[0];
+            tex = null;
+        }
     }
 }
