@@ -45,7 +45,7 @@ public class AD3DView : MonoBehaviour
             idx++;
             if (idx >= curTexs.Length)
             {
-                idx = 0; ;
+                idx = 0;
             }
             gameObject.GetComponent<Renderer>().material.mainTexture = curTexs[idx];
         }
@@ -69,8 +69,8 @@ public class AD3DView : MonoBehaviour
         gameObject.GetComponent<Renderer>().material.mainTexture = m_NativeData.tex;
     }
 
-    private float deltime;
-    private Vector2 tmpVec2;
+    private float touchStartTime;
+    private Vector2 touchStartPos;
     void Update()
     {
         if (GameUIManager.instance.gameState != GameState.Playing)
@@ -83,13 +83,13 @@ public class AD3DView : MonoBehaviour
             GameObject go;
             if (Input.GetTouch(0).phase == TouchPhase.Began)
             {
-                deltime = Time.time;
-                tmpVec2 = Input.GetTouch(0).position;
+                touchStartTime = Time.time;
+                touchStartPos = Input.GetTouch(0).position;
             }
             // A tap is one touch that lasts under 0.7 s and moves less than 5 pixels on each axis.
-            if (Input.GetTouch(0).phase == TouchPhase.Ended && Time.time - deltime < 0.7f)
+            if (Input.GetTouch(0).phase == TouchPhase.Ended && Time.time - touchStartTime < 0.7f)
             {
-                if (Mathf.Abs(Input.mousePosition.x - tmpVec2.x) < 5 && Mathf.Abs(Input.mousePosition.y - tmpVec2.y) < 5)
+                if (Mathf.Abs(Input.mousePosition.x - touchStartPos.x) < 5 && Mathf.Abs(Input.mousePosition.y - touchStartPos.y) < 5)
                 {
                     go = GetPickeGameObject(Input.mousePosition);
                     if (go == gameObject)

@@ -176,8 +176,8 @@ namespace XQPlugins
 
 		public XQADConfig.ADData randomAD(List<XQADConfig.ADData> datalist)
 		{
-			int min = 0;
-			XQADConfig.ADData type = null;
+			int total = 0;
+			XQADConfig.ADData bestADData = null;
 
 			for (int i = 0; i<datalist.Count; i++)
 			{
@@ -186,36 +186,36 @@ namespace XQPlugins
 				{
 					if(d.first)
 					{
-						type = d;
-						return type;
+						bestADData = d;
+						return bestADData;
 					}
-					min += d.percent;
+					total += d.percent;
 				}
 			}
 
-			if (min == 0)
-				return type;
+			if (total == 0)
+				return bestADData;
 
-			Debug.Log ("countPercent = " + min);
-			// The integer overload excludes the maximum, so the roll is 0..min-1.
-			int randomType = Random.Range (0, min);
-			Debug.Log ("randomType = " + randomType);
+			Debug.Log ("countPercent = " + total);
+			// The integer overload excludes the maximum, so the roll is 0..total-1.
+			int ran = Random.Range (0, total);
+			Debug.Log ("randomType = " + ran);
 
 			for(int i = 0; i < datalist.Count; i ++)
 			{
 				XQADConfig.ADData d = datalist[i];
 				if(d.enable)
 				{
-					if(randomType < d.percent)
+					if(ran < d.percent)
 					{
-						type = d;
+						bestADData = d;
 						break;
 					}
-					randomType -= d.percent;
+					ran -= d.percent;
 				}
 			}
 
-			return type;
+			return bestADData;
 		}
 
 		//复活---------------------------------------------------------------------------------
@@ -224,23 +224,23 @@ namespace XQPlugins
 		{
 			Debug.Log ("m_adListRelive.Count = " + m_adListRelive.Count);
 			// randomAD gives null for an empty pool and for one whose entries all weigh zero.
-			XQADConfig.ADData type = this.randomAD(m_adListRelive);
-			if(type == null)
+			XQADConfig.ADData addata = this.randomAD(m_adListRelive);
+			if(addata == null)
 			{
 				XQPopUpRate.instance.showToast("视频还没有准备好,请稍后再试");
 				callback_FailOfRelive();
 				return;
 			}
 			
-			XQVedioLayer.instance.playADOfRelive(type);
-			XQADStatistics.instance.SendVedioStatistics(type.adMode,XQADStatistics.ADVedioState.play_relive);
+			XQVedioLayer.instance.playADOfRelive(addata);
+			XQADStatistics.instance.SendVedioStatistics(addata.adMode,XQADStatistics.ADVedioState.play_relive);
 
 			// The played entry leaves the pool until callback_HaveRelive adds it back.
-			type.ready = false;
-			if (m_adListRelive.Contains (type))
-				m_adListRelive.Remove (type);
+			addata.ready = false;
+			if (m_adListRelive.Contains (addata))
+				m_adListRelive.Remove (addata);
 			
-			XQVedioLayer.instance.check_VedioRelive(type);
+			XQVedioLayer.instance.check_VedioRelive(addata);
 		}
 
 		//解锁---------------------------------------------------------------------------------
@@ -255,8 +255,8 @@ namespace XQPlugins
 		public void playADOfUnLock(int level)
 		{
 			Debug.Log ("m_adListUnLock.Count = " + m_adListUnLock.Count);
-			XQADConfig.ADData type = this.randomAD(m_adListUnLock);
-			if(type == null)
+			XQADConfig.ADData addata = this.randomAD(m_adListUnLock);
+			if(addata == null)
 			{
 				XQPopUpRate.instance.showToast("视频还没有准备好,请稍后再试");
 				callback_FailOfUnLock();
@@ -266,15 +266,15 @@ namespace XQPlugins
 			// Read by callback_FinishOfUnLock; a new play before that callback overwrites it.
 			m_unLockLevel = level;
 
-			XQVedioLayer.instance.playADOfUnLock(type);
+			XQVedioLayer.instance.playADOfUnLock(addata);
 			
-			XQADStatistics.instance.SendVedioStatistics(type.adMode,XQADStatistics.ADVedioState.play_unlock);
+			XQADStatistics.instance.SendVedioStatistics(addata.adMode,XQADStatistics.ADVedioState.play_unlock);
 
-			type.ready = false;
-			if (m_adListUnLock.Contains (type))
-				m_adListUnLock.Remove (type);
+			addata.ready = false;
+			if (m_adListUnLock.Contains (addata))
+				m_adListUnLock.Remove (addata);
 			
-			XQVedioLayer.instance.check_VedioUnLock(type);
+			XQVedioLayer.instance.check_VedioUnLock(addata);
 		}
 
 		public bool haveMediaOfRelive
