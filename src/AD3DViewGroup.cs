@@ -20,8 +20,7 @@ public class AD3DViewGroup : MonoBehaviour {
     }
 
 	private void Start () {
-        XQNative instance = XQNative.instance;
-        instance.initAD();
+        XQNative.instance.initAD();
     }
 
     // Update is called once per frame
@@ -33,10 +32,10 @@ public class AD3DViewGroup : MonoBehaviour {
     private void updateTexture() {
 
         // Children are fetched again on each tick, so views added later are picked up.
-        AD3DView[] as3dViews = gameObject.GetComponentsInChildren<AD3DView>();
+        AD3DView[] ad3dViews = gameObject.GetComponentsInChildren<AD3DView>();
 
-        for (int i = 0; i < as3dViews.Length;i++) {
-            as3dViews[i].updateTexture();
+        for (int i = 0; i < ad3dViews.Length;i++) {
+            ad3dViews[i].updateTexture();
         }
     }
 
@@ -63,10 +62,10 @@ public class AD3DViewGroup : MonoBehaviour {
 
     public void resetTexture() {
 
-        AD3DView[] as3dViews = gameObject.GetComponentsInChildren<AD3DView>();
+        AD3DView[] ad3dViews = gameObject.GetComponentsInChildren<AD3DView>();
 
-        for (int i = 0; i < as3dViews.Length; i++) {
-            as3dViews[i].resetTexture();
+        for (int i = 0; i < ad3dViews.Length; i++) {
+            ad3dViews[i].resetTexture();
         }
     }
 

@@ -22,9 +22,8 @@ public class Example : MonoBehaviour {
 		GUILayout.BeginArea(new Rect(Screen.width*0, Screen.height * 0, Screen.width * 0.2f, Screen.height * 0.5f));	
 		GUILayout.Label("Banner", GUILayout.MinWidth(Screen.width * 0.1f),GUILayout.MinHeight(Screen.height*0.1f));
 		if(GUILayout.Button("初始化", GUILayout.MinWidth(Screen.width * 0.1f),GUILayout.MinHeight(Screen.height*0.1f))){
-			XQBanner bannerAd = XQBanner.instance;
 			XQBanner.instance.initAD();	
-		};
+		}
 		if(GUILayout.Button("展示", GUILayout.MinWidth(Screen.width * 0.1f),GUILayout.MinHeight(Screen.height*0.1f))){
 			XQBanner.instance.showAD();
 		}
@@ -39,7 +38,6 @@ public class Example : MonoBehaviour {
 		GUILayout.BeginArea(new Rect(Screen.width * 0.2f, Screen.height * 0, Screen.width * 0.2f, Screen.height * 0.5f));	
 		GUILayout.Label("Insert", GUILayout.MinWidth(Screen.width * 0.1f),GUILayout.MinHeight(Screen.height*0.1f));
 		if(GUILayout.Button("初始化", GUILayout.MinWidth(Screen.width * 0.1f),GUILayout.MinHeight(Screen.height*0.1f))){
-			XQInsert insertAd = XQInsert.instance;
 			XQInsert.instance.initAD();	}
 		if(GUILayout.Button("请求", GUILayout.MinWidth(Screen.width * 0.1f),GUILayout.MinHeight(Screen.height*0.1f))){
 			XQInsert.instance.requestAD();
@@ -52,7 +50,6 @@ public class Example : MonoBehaviour {
 		GUILayout.BeginArea(new Rect(Screen.width * 0.4f, Screen.height * 0, Screen.width * 0.2f, Screen.height * 0.5f));	
 		GUILayout.Label("Vedio", GUILayout.MinWidth(Screen.width * 0.1f),GUILayout.MinHeight(Screen.height*0.1f));
 		if(GUILayout.Button("初始化", GUILayout.MinWidth(Screen.width * 0.1f),GUILayout.MinHeight(Screen.height*0.1f))){
-			XQVedio vedio = XQVedio.instance;
 			XQVedio.instance.initAD();
 		}
 		if (GUILayout.Button ("展示Reilve", GUILayout.MinWidth (Screen.width * 0.1f), GUILayout.MinHeight (Screen.height * 0.1f))) {

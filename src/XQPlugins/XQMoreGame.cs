@@ -34,7 +34,7 @@ namespace XQPlugins
             if (string.IsNullOrEmpty(url))
             { //检查是否已有缓存，否则向服务器请求
                 m_ButtonMoreGame.gameObject.SetActive(false);
-                XQADNet.instance.GetMoreGamesUrl(new OnRequestFinishedDelegate(GetMoreGamesUrlCB));
+                XQADNet.instance.GetMoreGamesUrl(GetMoreGamesUrlCB);
             }
             else
             {
